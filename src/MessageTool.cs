@@ -20,7 +20,7 @@ public static class MessageTool
     /// </summary>
     public static void ShowScoreTxt(string txt, GoalType goalType, ColorType color)
     {
-        Show("ScoreTxt", txt, color, 300, 500, 0.5f, 1f);
+        Show("ScoreMessage", txt, color, 300, 500, 0.5f, 1f);
     }
 
     /// <summary>
@@ -29,7 +29,7 @@ public static class MessageTool
     public static void ShowScorePerfect(int count, ColorType color)
     {
         string txt = count > 1 ? "Perfect x" + count : "Perfect";
-        Show("PerfectTxt", txt, color, 400, 600, 0.5f, 1f);
+        Show("PerfectMessage", txt, color, 400, 600, 0.5f, 1f);
     }
 
     private static void Show(string name, string txt, ColorType color, float fromY, float toY, float moveTime, float showTime)
