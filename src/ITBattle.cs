@@ -171,7 +171,7 @@ public class ITBattle
         if (isRandom)
         {
             List<int> IDList = skinData.GetPassSkinIds();
-            int index = UnityInstanceBase<RandomTool>.Instance.GetRandomSequence(IDList.Count, 1)[0];
+            int index = IDList[UnityInstanceBase<RandomTool>.Instance.GetRandomSequence(IDList.Count, 1)[0] - 1];
             ClassInstanceBase<MediaTool>.Instance.skinID = index;
             ballSpriteRenderer.sprite = Resources.Load<Sprite>("Icon/SkinIcon/" + index);
         }
