@@ -363,8 +363,9 @@ public class ITBattle
         audioMng.PlayEffect(MusicType.Perfect);
         int addition = skinData.GetSkinConfig(ClassInstanceBase<MediaTool>.Instance.skinID).Addition;//皮肤加分
         player.curPerCount++;//完美球增加
-        // Adds perfectAward plus the skin bonus. An existing chain is kept, not extended; only a
-        // chain of 0 becomes 1.
+        // Adds 1 plus perfectAward plus the skin bonus. An existing chain is kept, not extended; only
+        // a chain of 0 becomes 1.
+        player.curScore++;
         player.curScore += perfectAward;
         player.curScore += addition;
         if (player.curSurPerfect == 0)//无连续完美球
@@ -387,10 +388,11 @@ public class ITBattle
         audioMng.PlayEffect(MusicType.Perfect);
         int addition = skinData.GetSkinConfig(ClassInstanceBase<MediaTool>.Instance.skinID).Addition;//皮肤加分
         player.curPerCount++;//完美球增加
-        // The chain grows before scoring. Example: chain 1 becomes 2 and adds 5 × 2 = 10 plus the
-        // skin bonus; the next one adds 15.
+        // The chain grows before scoring. Example: chain 1 becomes 2 and adds 1 + 5 × 2 = 11 plus the
+        // skin bonus; the next one adds 16.
         player.curSurPerfect++;
         int getScore = perfectAward * player.curSurPerfect;
+        player.curScore++;
         player.curScore += getScore;
         player.curScore += addition;
         MessageTool.ShowScorePerfect(player.curSurPerfect, ColorType.Pink);

@@ -21,11 +21,11 @@ public class RuleTests
         string[] screens = output.Split("> show").Skip(1).ToArray();
 
         Assert.Equal(0, Score(screens[0]));
-        Assert.Equal(5, Score(screens[1]));
+        Assert.Equal(6, Score(screens[1]));
         Assert.DoesNotContain("device: vibrate", output.Split("> click BallBtn")[1].Split("> show")[0]);
         Assert.Contains("device: vibrate", screens[0]);
-        Assert.Equal(5, Score(screens[2]));
-        Assert.Equal(6, Score(screens[3]));
+        Assert.Equal(6, Score(screens[2]));
+        Assert.Equal(7, Score(screens[3]));
     }
 
     [Fact]
@@ -37,8 +37,8 @@ public class RuleTests
         string bonus = Run("click SkinBtn", "click Skin05", "click GetBtn", "click Skin05", "click ExitBtn", "click BallBtn", "hit NetUp", "hit NetDown", "show");
 
         int[] scores = output.Split("> show").Skip(1).Select(Score).ToArray();
-        Assert.Equal(new[] { 5, 15, 30, 31, 36 }, scores);
-        Assert.Equal(7, Score(LastScreen(bonus)));
+        Assert.Equal(new[] { 6, 17, 33, 34, 40 }, scores);
+        Assert.Equal(8, Score(LastScreen(bonus)));
     }
 
     [Fact]
