@@ -253,8 +253,8 @@ public class BattleSystem : ISystem
         {
 
 
-            uiMng.PushPanel(PanelType.FailPanel);
             (uiMng.GetPanel<FailPanel>(PanelType.FailPanel)).ResumeReliveIndex();
+            uiMng.PushPanel(PanelType.FailPanel);
             Debuger.LogError("游戏失败了");
         }
     }
@@ -273,8 +273,8 @@ public class BattleSystem : ISystem
         // removed.
         if (isBallOnGroud && Findex == 0)
         {
-            uiMng.PushPanel(PanelType.FailPanel);
             (uiMng.GetPanel<FailPanel>(PanelType.FailPanel)).ResumeReliveIndex();
+            uiMng.PushPanel(PanelType.FailPanel);
             Debuger.LogError("游戏失败了");
             Findex++;
 
