@@ -16,7 +16,8 @@ public class RankingPanel : BasePanel
 
 
     /// <summary>
-    /// Countdown of resumes until the rivals are regenerated, drawn again from 10 to 19 each time.
+    /// Countdown of visits and returns until the rivals are regenerated, drawn again from 10 to 19
+    /// each time.
     /// </summary>
     private int RefreshIndex;      //刷新计数的临界值
 
@@ -49,7 +50,7 @@ public class RankingPanel : BasePanel
     {
         audioMng.PlayEffect(MusicType.btn);
         Refresh();
-        // Regeneration only happens on a refresh click, once enough resumes have worn the counter
+        // Regeneration only happens on a refresh click, once enough visits have worn the counter
         // down to zero or below.
         if (this.RefreshIndex <= 0)
         {
@@ -182,6 +183,7 @@ public class RankingPanel : BasePanel
     {
         this.gameObject.SetActive(true);
         RefreshUserScore();
+        --RefreshIndex;
         Refresh();
     }
 

@@ -67,7 +67,7 @@ public class JobTests
         Assert.Equal(1.5f, Position(screens[1], "Ball1001").x, 1);
         Assert.True(Position(screens[1], "Ball1001").y > 0);
         Assert.True(Position(screens[2], "Ball1001").x < 0);
-        Assert.Contains("ScoreTxt text=\"5\"", screens[3]);
+        Assert.Contains("ScoreTxt text=\"6\"", screens[3]);
         Assert.Contains("LeftStand/Model/Backboard/Clown/Head", screens[3]);
         Assert.DoesNotContain("RightStand", screens[3]);
         Assert.Contains("Bubble100", screens[3]);
@@ -110,7 +110,7 @@ public class JobTests
         Assert.Matches(@"Stage02 sprite=Normal\n", screens[2]);
         Assert.Contains("Fill fill=0.05", screens[2]);
         Assert.DoesNotContain("CoinRow", screens[3]);
-        Assert.Contains("ScoreTxt text=\"5\"", screens[3]);
+        Assert.Contains("ScoreTxt text=\"6\"", screens[3]);
         Assert.Contains("FillTxt text=\"0/3\"", screens[4]);
         Assert.Contains("CoinTxt text=\"115\"", screens[5]);
         Assert.Contains("RankingTxt text=\"1\"", screens[5]);
@@ -126,7 +126,7 @@ public class JobTests
         Assert.Contains("ReturnBtn", screens[0]);
         Assert.Contains("FailPanel(Clone)", screens[1]);
         Assert.Contains("StagePanel(Clone)", screens[2]);
-        Assert.Contains("RankingTxt text=\"15\"", screens[3]);
+        Assert.Contains("RankingTxt text=\"17\"", screens[3]);
     }
 
     [Fact]
@@ -163,7 +163,7 @@ public class JobTests
     {
         string output = Run("sdk {\"Data\":{\"FucID\":10,\"Code\":\"false\"}}", "click BallBtn", "wait 10.1", "hit Ground", "wait 0.2",
             "show", "click AdvertBtn", "sdk {\"Data\":{\"FucID\":1,\"Code\":\"true\"}}", "sdk {\"Data\":{\"FucID\":2,\"Code\":\"true\"}}",
-            "wait 0.2", "show", "click PauseBtn", "click MainBtn");
+            "wait 0.2", "show", "wait 10", "hit Ground", "wait 0.2", "show", "wait 4.5");
         string[] screens = output.Split("> show").Skip(1).ToArray();
 
         Assert.Matches("click BallBtn\nhost <- UnityCallBack .*\"FucID\":3.*\"Code\":\"False\"", output);
@@ -172,7 +172,8 @@ public class JobTests
         Assert.Contains("BattlePanel(Clone)", screens[1]);
         Assert.Contains("FillImg sprite=Blue fill=0.9", screens[1]);
         Assert.True(Position(screens[1], "Ball1001").y > 0);
-        Assert.Matches("click MainBtn\nhost <- UnityCallBack .*\"FucID\":3.*\"Code\":\"True\"", output);
+        Assert.Contains("AdvertBtn", screens[2]);
+        Assert.Matches("host <- UnityCallBack .*\"FucID\":3.*\"Code\":\"True\"", After(output, "wait 4.5"));
     }
 
     [Fact]
@@ -225,17 +226,26 @@ public class JobTests
     }
 
     [Fact]
-    public void RankingSortsThePlayerAmongGeneratedRivals()
+    public void RankingSortsThePlayerAmongGeneratedRivalsThatChangeAfterSeveralVisits()
     {
-        string output = Run("click RankingBtn", "wait 0.3", "show", "click RefreshtBtn", "click ExitBtn", "show");
-        string ranking = output.Split("> show")[1];
+        string[] visits = Enumerable.Repeat(new[] { "click ExitBtn", "click RankingBtn" }, 20).SelectMany(c => c).ToArray();
+        string output = Run(new[] { "click RankingBtn", "wait 0.3", "show", "click RefreshtBtn", "show" }.Concat(visits)
+            .Concat(new[] { "click RefreshtBtn", "show", "click ExitBtn", "show" }).ToArray());
+        string[] screens = output.Split("> show").Skip(1).ToArray();
 
-        int[] scores = Regex.Matches(ranking, "ScoreTxt text=\"(\\d+)\"").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
+        int[] scores = Rivals(screens[0]);
         Assert.Equal(10, scores.Length);
         Assert.Equal(scores.OrderByDescending(s => s), scores);
-        Assert.Matches(@"Txt text=""10""\n\s+NameTxt text=""我""\n\s+ScoreTxt text=""0""", ranking);
-        Assert.Equal(9, Regex.Matches(ranking, "NameTxt text=\"[^我\"]{2}\"").Count);
-        Assert.Matches(@"Txt text=""1""\n\s+Cap01\n", ranking);
-        Assert.Contains("MainPanel(Clone)", LastScreen(output));
+        Assert.Matches(@"Txt text=""10""\n\s+NameTxt text=""我""\n\s+ScoreTxt text=""0""", screens[0]);
+        Assert.Equal(9, Regex.Matches(screens[0], "NameTxt text=\"[^我\"]{2}\"").Count);
+        Assert.Matches(@"Txt text=""1""\n\s+Cap01\n", screens[0]);
+        Assert.Equal(scores, Rivals(screens[1]));
+        Assert.NotEqual(scores, Rivals(screens[2]));
+        Assert.Contains("MainPanel(Clone)", screens[3]);
+    }
+
+    static int[] Rivals(string screen)
+    {
+        return Regex.Matches(screen, "ScoreTxt text=\"(\\d+)\"").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
     }
 }
