@@ -2,7 +2,6 @@
 // keep the values that the game sets, and the host prints them; no rendering, mixing or collision
 // solving is done.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -22,14 +21,9 @@ namespace UnityEngine
         public bool mute { get; set; }
         public bool isPlaying { get; private set; }
 
-        /// <summary>
-        /// The clip given to the last PlayOneShot.
-        /// </summary>
-        public AudioClip lastOneShot { get; private set; }
-
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip oneShot) { lastOneShot = oneShot; }
+        public void PlayOneShot(AudioClip oneShot) { }
     }
 
     public class PhysicsMaterial2D : Object
@@ -97,7 +91,6 @@ namespace UnityEngine
         /// Every static call made on a host object: method name and arguments.
         /// </summary>
         public static event Action<string, object[]> Called;
-        public static readonly List<string> calls = new List<string>();
 
         internal readonly string className;
 
@@ -113,7 +106,6 @@ namespace UnityEngine
 
         public void CallStatic(string methodName, params object[] args)
         {
-            calls.Add(methodName + " " + string.Join(" ", args));
             Called?.Invoke(methodName, args);
         }
     }

@@ -49,11 +49,6 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         public static void Destroy(Object obj)
         {
             if (IsNull(obj)) return;
@@ -103,10 +98,6 @@ namespace UnityEngine
 
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, false)
         {
         }
@@ -120,8 +111,6 @@ namespace UnityEngine
             components.Add(transform);
             if (!isAsset) PlayerLoop.roots.Add(transform);
         }
-
-        public GameObject gameObject { get { return this; } }
 
         public bool activeSelf { get { return active; } }
 
@@ -284,11 +273,6 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public T[] GetComponentsInChildren<T>()
-        {
-            return gameObject.GetComponentsInChildren<T>();
-        }
-
         internal virtual void DestroyComponent()
         {
             isDestroyed = true;
@@ -356,7 +340,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value); }
         }
 
         public Transform root
@@ -397,11 +380,6 @@ namespace UnityEngine
                 if (current == null) return null;
             }
             return current;
-        }
-
-        public int GetSiblingIndex()
-        {
-            return parentTransform == null ? PlayerLoop.roots.IndexOf(this) : parentTransform.children.IndexOf(this);
         }
 
         public void SetSiblingIndex(int index)
