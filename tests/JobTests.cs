@@ -11,12 +11,13 @@ public class JobTests
     [Fact]
     public void LaunchTellsTheHostOnceAndShowsTheMainMenu()
     {
-        string output = Run("show", "click SkinBtn", "show");
+        string output = Run("show", "wait 1.1", "show", "click SkinBtn", "show");
 
         Assert.Single(Regex.Matches(output, "host <- UnityCallBack .*\"FucID\":6"));
         Assert.Contains("CoinTxt text=\"100\"", output);
         Assert.Contains("RankingTxt text=\"0\"", output);
         Assert.Contains("music: BGM03 playing", output);
+        Assert.Matches(@"TitleImg scale=1\.[1-2]", output.Split("> show")[2]);
         Assert.Matches(@"Skin01\n\s+Icon sprite=1\n\s+OkImg", LastScreen(output));
         Assert.Contains("Txt text=\"1/21\"", LastScreen(output));
     }

@@ -118,7 +118,7 @@ namespace UnityEngine
         {
             get
             {
-                if (!active || isAsset) return false;
+                if (!active || isAsset || isDestroyed) return false;
                 Transform parent = transform.parent;
                 return parent == null || parent.gameObject.activeInHierarchy;
             }

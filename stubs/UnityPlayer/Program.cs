@@ -36,7 +36,18 @@ public static class Program
             if (line == "" || line.StartsWith("#")) continue;
             Console.WriteLine("> " + line);
             if (line == "quit") break;
-            Run(line);
+            try
+            {
+                Run(line);
+            }
+            catch (FormatException e)
+            {
+                Console.WriteLine("error: " + e.Message);
+            }
+            catch (ArgumentException e)
+            {
+                Console.WriteLine("error: " + e.Message);
+            }
         }
         if (Application.isQuitting) Console.WriteLine("application quit");
     }
@@ -59,7 +70,6 @@ public static class Program
             go.SetActive(true);
         }
         GameObject ground = new GameObject("Ground");
-        ground.transform.position = new Vector3(0, -4.5f, 0);
         ground.AddComponent<BoxCollider2D>();
         ground.SetActive(false);
         ground.AddComponent<Trigger>().tiggerType = TiggerType.Ground;
@@ -231,6 +241,7 @@ public static class Program
         if (image != null && image.sprite != null) line += " sprite=" + image.sprite.name;
         if (image != null && image.color.a < 1) line += " alpha=" + image.color.a.ToString("0.00", CultureInfo.InvariantCulture);
         if (image != null && !(image.fillAmount >= 1)) line += " fill=" + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture);
+        if (t.localScale.x != 1) line += " scale=" + t.localScale.x.ToString("0.00", CultureInfo.InvariantCulture);
         if (button != null && !button.enabled) line += " disabled";
         Console.WriteLine(line);
         for (int i = 0; i < t.childCount; i++) ShowUI(t.GetChild(i), depth + 1);
