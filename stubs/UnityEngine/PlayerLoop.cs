@@ -105,8 +105,7 @@ namespace UnityEngine
             if (method == null) return;
             try
             {
-                object result = method.Invoke(mb, method.GetParameters().Length == 0 ? null : args);
-                if (result is System.Collections.IEnumerator routine) StartCoroutine(mb, routine);
+                method.Invoke(mb, method.GetParameters().Length == 0 ? null : args);
             }
             catch (TargetInvocationException e)
             {
