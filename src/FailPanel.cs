@@ -53,9 +53,10 @@ public class FailPanel : BasePanel
     }
     private void NumTween(bool isPlay)
     {
+        numTxtTran.DOKill();
         this.numTxtTran.localScale = Vector3.zero;
-        // Loops forever growing the text from 0 to 1.6; with isPlay false it is killed at once,
-        // leaving the text complete at full size.
+        // The tween of an earlier showing is killed first. Loops forever growing the text from 0
+        // to 1.6; with isPlay false it is killed at once, leaving the text complete at full size.
         Tween t = numTxtTran.DOScale(1.6f, 1f).OnComplete(() => { numTxtTran.DOScale(0, 1f); }).SetLoops(-1);
         if (!isPlay) t.Kill(true);
     }

@@ -164,7 +164,7 @@ public class JobTests
     {
         string output = Run("sdk {\"Data\":{\"FucID\":10,\"Code\":\"false\"}}", "click BallBtn", "wait 10.1", "hit Ground", "wait 0.2",
             "show", "click AdvertBtn", "sdk {\"Data\":{\"FucID\":1,\"Code\":\"true\"}}", "sdk {\"Data\":{\"FucID\":2,\"Code\":\"true\"}}",
-            "wait 0.2", "show", "wait 10", "hit Ground", "wait 0.2", "show", "wait 4.5");
+            "wait 0.2", "show", "wait 10", "hit Ground", "wait 0.2", "show", "wait 0.1", "show", "wait 4.5");
         string[] screens = output.Split("> show").Skip(1).ToArray();
 
         Assert.Matches("click BallBtn\nhost <- UnityCallBack .*\"FucID\":3.*\"Code\":\"False\"", output);
@@ -174,6 +174,8 @@ public class JobTests
         Assert.Contains("FillImg sprite=Blue fill=0.9", screens[1]);
         Assert.True(Position(screens[1], "Ball1001").y > 0);
         Assert.Contains("AdvertBtn", screens[2]);
+        float[] numScales = screens.Skip(2).Select(screen => float.Parse(Regex.Match(screen, "NumTxt .*scale=([0-9.]+)").Groups[1].Value)).ToArray();
+        Assert.Equal(0.16f, numScales[1] - numScales[0], 2);
         Assert.Matches("host <- UnityCallBack .*\"FucID\":3.*\"Code\":\"True\"", After(output, "wait 4.5"));
     }
 

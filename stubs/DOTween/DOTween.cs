@@ -189,6 +189,16 @@ namespace DG.Tweening
             float d = ((to - from) % 360f + 540f) % 360f - 180f;
             return d;
         }
+
+        /// <summary>
+        /// Kills every tween running on this target, as Kill does, and gives how many it killed.
+        /// </summary>
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            Tween[] running = DOTweenComponent.Running(target.transform);
+            foreach (Tween t in running) t.Kill(complete);
+            return running.Length;
+        }
     }
 }
 
@@ -211,6 +221,11 @@ namespace DG.Tweening.Core
                 instance = go.AddComponent<DOTweenComponent>();
             }
             instance.tweens.Add(t);
+        }
+
+        internal static Tween[] Running(Transform target)
+        {
+            return instance == null ? new Tween[0] : instance.tweens.FindAll(t => !t.killed && t.target == target).ToArray();
         }
 
         void Update()
