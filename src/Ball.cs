@@ -137,15 +137,15 @@ public class Ball : IBall
     {
         if (collision.collider.name == "Ground")
         {
-            // While resting on the ground the x speed is cut by 0.2 per physics step until it is
-            // inside ±0.01.
+            // While resting on the ground the x speed is cut by 0.2 per physics step, and the last
+            // cut stops at 0; a speed inside ±0.01 is left as it is.
             if (rig.velocity.x >= 0.01f)
             {
-                rig.velocity -= new Vector2(0.2f, 0);
+                rig.velocity -= new Vector2(Mathf.Min(0.2f, rig.velocity.x), 0);
             }
             else if (rig.velocity.x <= -0.01f)
             {
-                rig.velocity += new Vector2(0.2f, 0);
+                rig.velocity += new Vector2(Mathf.Min(0.2f, -rig.velocity.x), 0);
             }
         }
     }

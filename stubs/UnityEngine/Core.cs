@@ -124,6 +124,14 @@ namespace UnityEngine
         }
     }
 
+    public static class Mathf
+    {
+        public static float Min(float a, float b)
+        {
+            return a < b ? a : b;
+        }
+    }
+
     public static class Random
     {
         static System.Random random = new System.Random();
