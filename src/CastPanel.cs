@@ -70,13 +70,14 @@ public class CastPanel : BasePanel
             if (passStageID != null)
             {
                 // A stage already in the passed list gets no coin reward and its coin row is
-                // hidden; its counters are shown without saving again.
+                // hidden; its counters are shown without saving again, goal and perfect only when
+                // skinID is not 0, as their texts below.
                 if (passStageID.Contains(curStageID))
                 {
                     Debuger.Log("本关卡已经通过一次了");
                     TimerTool.Instance.Invoke(0.2f, () => { SetTxtAnimActive(scoreTxt, true); }, false);
-                    SetTxtAnimActive(goalTxt, true);
-                    SetTxtAnimActive(perfectTxt, true);
+                    if (MediaTool.Instance.skinID != 0) SetTxtAnimActive(goalTxt, true);
+                    if (MediaTool.Instance.skinID != 0) SetTxtAnimActive(perfectTxt, true);
                     this.cointxt.transform.parent.gameObject.SetActive(false);
 
                 }
