@@ -113,8 +113,8 @@ public class Trigger : MonoBehaviour
                 if (currStand == null)
                 {
                     Debuger.LogError("我是空的。。。。。。。。。。");
+                    break;
                 }
-                // currStand is used even after the null log, so a null stand still throws here.
                 currStand.SmilingFace(true);
                 break;
         }
