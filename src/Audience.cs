@@ -35,7 +35,7 @@ public class Audience : MonoBehaviour
     /// <param name="isGoal"></param>
     public void SetGoalBall(bool isGoal = true)
     {
-        IsGoalBall = true;
+        IsGoalBall = isGoal;
     }
 
     private void Awake()
