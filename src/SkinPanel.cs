@@ -48,8 +48,8 @@ public class SkinPanel : BasePanel
     private List<int> skinPassList;
 
     /// <summary>
-    /// Must match the number of Skin01…SkinNN buttons under SkinObj and the bound in Init's loop.
-    /// It is also the denominator of the progress bar and counter.
+    /// Must match the number of Skin01…SkinNN buttons under SkinObj. It bounds the loops in Init and
+    /// Refresh and is the denominator of the progress bar and counter.
     /// </summary>
     private const int skinCount = 21;
     private void Awake()
@@ -65,14 +65,14 @@ public class SkinPanel : BasePanel
     {
         exitBtn.onClick.AddListener(() => { audioMng.PlayEffect(MusicType.btn); uiMng.PopPanel(); });
 
-        for (int i = 1; i <= 21; i++)
+        for (int i = 1; i <= skinCount; i++)
         {
             // "{0:00}" pads to two digits, so i = 7 finds "Skin07". A missing child makes Find
             // return null, and GetComponent then throws.
             Button skinBtn = base.transform.Find("Root/Scroll View/Viewport/Content/SkinObj/Skin" + string.Format("{0:00}", i)).GetComponent<Button>();
             // The loop variable is copied so that each click handler keeps its own skin id.
-            int stageNum = i;
-            skinBtn.onClick.AddListener(() => { audioMng.PlayEffect(MusicType.btn); OnSkinClick(stageNum); });
+            int skinId = i;
+            skinBtn.onClick.AddListener(() => { audioMng.PlayEffect(MusicType.btn); OnSkinClick(skinId); });
         }
 
 
