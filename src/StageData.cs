@@ -52,12 +52,12 @@ public class StageData : IData
         if (str != "None")
         {
             string[] temp = str.Split('|');
-            List<int> passSkinIds = new List<int>();
+            List<int> passStageIds = new List<int>();
             for (int i = 0; i < temp.Length; i++)
             {
-                passSkinIds.Add(int.Parse(temp[i]));
+                passStageIds.Add(int.Parse(temp[i]));
             }
-            if (!passSkinIds.Contains(stageId))
+            if (!passStageIds.Contains(stageId))
             {
                 PrefsTool.SetPassStageIds(stageId);
             }
@@ -77,12 +77,12 @@ public class StageData : IData
         if (str != "None")
         {
             string[] temp = str.Split('|');
-            List<int> passSkinIds = new List<int>();
+            List<int> passStageIds = new List<int>();
             for (int i = 0; i < temp.Length; i++)
             {
-                passSkinIds.Add(int.Parse(temp[i]));
+                passStageIds.Add(int.Parse(temp[i]));
             }
-            return passSkinIds;
+            return passStageIds;
         }
         // Null, not an empty list, when no stage is unlocked.
         return null;
