@@ -274,17 +274,15 @@ public class SkinPanel : BasePanel
     {
         audioMng.PlayEffect(MusicType.buy);
         //使用皮肤
-        var tempSkinId = seletSkinId;
-
-        Debuger.LogWarning("选择了皮肤" + tempSkinId);
+        Debuger.LogWarning("选择了皮肤" + seletSkinId);
 
 
         //使用皮肤图片显示
-        okImg.transform.SetParent(base.transform.Find("Root/Scroll View/Viewport/Content/SkinObj/Skin" + string.Format("{0:00}", tempSkinId)));
+        okImg.transform.SetParent(base.transform.Find("Root/Scroll View/Viewport/Content/SkinObj/Skin" + string.Format("{0:00}", seletSkinId)));
         // Offset of the check mark inside a skin button. The same value is used in OnSkinClick.
         okImg.localPosition = new Vector3(55, 105, 0);
         // Only the session skin changes here. The saved using-skin id is not written.
-        MediaTool.Instance.skinID = tempSkinId;
+        MediaTool.Instance.skinID = seletSkinId;
         //进入正确按钮
         MessageTool.ShowMessage("使用皮肤成功");
     }
