@@ -62,8 +62,6 @@ public class RankingPanel : BasePanel
 
     public override void Refresh()
     {
-
-        int count = rankingItems[0].parent.childCount;
         // Index 0 always holds the player's current best, replacing any generated value.
         this.itemScoreDic[0] = userData.GetUserBestScore();
         List<KeyValuePair<int, int>> list = new List<KeyValuePair<int, int>>(itemScoreDic);

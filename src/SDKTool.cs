@@ -203,7 +203,6 @@ public class SDKTool : UnityInstanceBase<SDKTool>
     /// <param name="jsonModel"></param>
     private void MaskSDK(JsonModel jsonModel)
     {
-        FucIDType fucIDType = (FucIDType)jsonModel.Data.FucID;
         // bool.Parse accepts only "true" or "false" (any case, trimmed). Any other Code throws,
         // and a null Code throws too.
         MediaTool.Instance.IsSDKMask = bool.Parse(jsonModel.Data.Code);

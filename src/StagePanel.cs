@@ -91,7 +91,6 @@ public class StagePanel : BasePanel
         for (int i = 1; i <= stageCount; i++)
         {
             Transform stageItem = base.transform.Find("Root/Scroll View/Viewport/Content/StageObj/Stage" + string.Format("{0:00}", i));
-            int stageNum = i;
             //判断是否通过
             if (stageIds != null)
             {

@@ -42,8 +42,7 @@ public class UserSystem : ISystem
     /// </summary>
     public int GetUserBestScore()
     {
-        int score = userData.GetUserBestScore();
-        return score;
+        return userData.GetUserBestScore();
     }
     /// <summary>
     /// 战斗结束后记录玩家最高分
